@@ -1,0 +1,6 @@
+namespace UIDev.Logger
+{
+    public class Logger
+    {
+    }
+}
