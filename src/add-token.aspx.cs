@@ -9,7 +9,6 @@ public class Add_Token : System.Web.UI.Page
     protected HiddenField hdfworkItem_id, hdfEntityTypeId, hdfCommentId, hdfexecutivecustomer_id;
     protected void Page_Load(object sender, EventArgs e)
     {
-        // l is never used.
         Logger l = new Logger();
         try
         {
@@ -94,6 +93,7 @@ public class Add_Token : System.Web.UI.Page
             // Any exception while reading the ticket or filling the layout's fields ends in the
             // same Login.aspx redirect. For example, a missing master field or an identity that
             // isn't a FormsIdentity lands here.
+            l.LogError(ex);
             HttpContext.Current.Response.Redirect("Login.aspx", false);
         }
     }
